@@ -87,9 +87,14 @@ namespace SkyScheduler
             this.strEditTask = (string)this.TaskListBox.SelectedItem;
             using (TaskService ts = new TaskService())
             {
-                // The task path is the fixed folder plus the listed name; t is used without a null
-                // check, unlike in btn_edit_Click.
+                // The task path is the fixed folder plus the listed name; as in btn_edit_Click, a
+                // task that is no longer there is reported instead of run.
                 Task t = ts.GetTask(@"\SkyLink\" + this.strEditTask);
+                if (t == null)
+                {
+                    MessageBox.Show("選択された" + this.strEditTask + "が見つかりません。");
+                    return;
+                }
                 t.Run();
             }
         }

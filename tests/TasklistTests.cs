@@ -29,6 +29,7 @@ namespace SkyScheduler.Tests
         public void TestRunHandsTheMacroToTheRunner()
         {
             string log = Path.Combine(Ui.Home, "skylink.log");
+            List<string> gone = null;
             using (Form1 form = Ui.NewForm1())
             {
                 Ui.Register(form, "run");
@@ -37,10 +38,13 @@ namespace SkyScheduler.Tests
                 {
                     Ui.Get<ListBox>(list, "TaskListBox").SelectedItem = "run";
                     Ui.Click(list, "btn_runTak");
+                    Assert.True(Ui.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Contains(Path.Combine(Ui.Home, "run.slm"))));
+                    File.Delete(Path.Combine(Ui.Store, "run"));
+                    gone = Ui.Answer(() => Ui.Click(list, "btn_runTak"), Ui.Press(DialogResult.OK));
                 });
-
-                Assert.True(Ui.WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Contains(Path.Combine(Ui.Home, "run.slm"))));
             }
+
+            Assert.Equal(new[] { "選択されたrunが見つかりません。" }, gone);
         }
 
         [Fact]
