@@ -332,9 +332,8 @@ namespace SkyScheduler
 
 
         /// <summary>
-        /// Order matters: an existing task is deleted as soon as overwrite is confirmed, before the
-        /// trigger, action and folder are prepared, so a later failure leaves no task under that
-        /// name.
+        /// Order matters: an existing task is deleted only once overwrite is confirmed and the
+        /// trigger, action and folder are prepared, so a failure before then keeps it.
         /// </summary>
         private void btn_Regist_Click(object sender, EventArgs e)
         {
@@ -366,8 +365,6 @@ namespace SkyScheduler
                     {
                         return;
                     }
-                    //　--->はいならば既存のタスク定義を削除
-                    myTask.Folder.DeleteTask(myTask.Name, true);
                 }
                 else
                 {
@@ -471,6 +468,11 @@ namespace SkyScheduler
                 {
                     MessageBox.Show("タスクスケジューラにSkyLinkフォルダーを作成できません","エラー");
                     return;
+                }
+                //　--->はいならば既存のタスク定義を削除
+                if (myTask != null)
+                {
+                    myTask.Folder.DeleteTask(myTask.Name, true);
                 }
                 Task registed = parentFolder.RegisterTaskDefinition(taskname, td);
                 if (registed == null)
