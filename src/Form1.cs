@@ -230,17 +230,17 @@ namespace SkyScheduler
                 return scriptFile;
             }
 
-            using (RegistryKey reg32 = RegistryKey.OpenBaseKey(
+            using (RegistryKey reg64 = RegistryKey.OpenBaseKey(
                             RegistryHive.LocalMachine,
                             RegistryView.Registry64)
                        .OpenSubKey(@"SOFTWARE\EAST\SkyLink"))
             {
-                if (reg32 == null)
+                if (reg64 == null)
                 {
                     Console.WriteLine("キーが見つかりません");
                     return null;
                 }
-                object value = reg32.GetValue("ExePath");
+                object value = reg64.GetValue("ExePath");
                 if (value != null)
                 {
                     scriptFile = value.ToString();
