@@ -211,7 +211,7 @@ namespace SkyScheduler
         /// </summary>
         private string GetSkyLinkPath()
         {
-            string scriptFile = string.Empty;
+            string skyLinkPath = string.Empty;
             using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\EAST\SkyLink"))
             {
                 if (key != null)
@@ -219,15 +219,15 @@ namespace SkyScheduler
                     object value = key.GetValue("ExePath");
                     if (value != null)
                     {
-                        scriptFile = value.ToString();
+                        skyLinkPath = value.ToString();
                     }
                 }
             }
             // An empty ExePath value is treated the same as a missing one and falls through to the
             // 64-bit lookup.
-            if (scriptFile.Length > 0)
+            if (skyLinkPath.Length > 0)
             {
-                return scriptFile;
+                return skyLinkPath;
             }
 
             using (RegistryKey reg64 = RegistryKey.OpenBaseKey(
@@ -243,9 +243,9 @@ namespace SkyScheduler
                 object value = reg64.GetValue("ExePath");
                 if (value != null)
                 {
-                    scriptFile = value.ToString();
+                    skyLinkPath = value.ToString();
                 }
-                return scriptFile;
+                return skyLinkPath;
             }
         }
 
@@ -444,8 +444,8 @@ namespace SkyScheduler
                 }
 
                 // SkyLinkパスの取得
-                string scriptFile = GetSkyLinkPath();
-                if (string.IsNullOrEmpty(scriptFile))
+                string skyLinkPath = GetSkyLinkPath();
+                if (string.IsNullOrEmpty(skyLinkPath))
                 {
                     MessageBox.Show("SkyLinkが見つかりません。");
                     return;
@@ -453,7 +453,7 @@ namespace SkyScheduler
 
                 // 実行ファイルを追加
                 td.Actions.Add(new ExecAction(
-                        $"\"{scriptFile}\"",
+                        $"\"{skyLinkPath}\"",
                         $"\"{macroFileName.Text}\"",
                         null
                     ));
