@@ -195,10 +195,9 @@ namespace SkyScheduler
                 // ※非表示にすると挙動が怪しいので、自動的にタスク名を
                 // プログラムで設定し、使用時に正しければ残すし、修正の
                 // 必要があれば修正する。
-                string taskFile = Path.GetFileNameWithoutExtension(macroFileName.Text);
                 // Defaults the task name to the macro file name without extension, e.g.
                 // "daily.slm" becomes "daily"; the user may still edit it.
-                taskName.Text = taskFile;
+                taskName.Text = Path.GetFileNameWithoutExtension(macroFileName.Text);
             }
         }
 
